@@ -152,12 +152,12 @@ public class Affichage2D : MonoBehaviour
                                     float coul = ((float)TableauAAfficher[i, j] - (float)seuilaffichage) / (float)(valmaxatteint - seuilaffichage);
 
                                     // Rows are written bottom-up to flip the image vertically; i =
-                                    // 0 lands on y = height, one beyond the last row.
-                                    texture.SetPixel(j, GrandTableau.GetLength(0) - i, DefineColorMeth2(coul * 255));
+                                    // 0 lands on the top row, y = height - 1.
+                                    texture.SetPixel(j, GrandTableau.GetLength(0) - 1 - i, DefineColorMeth2(coul * 255));
                                 }
                                 else
                                 {
-                                    texture.SetPixel(j, GrandTableau.GetLength(0) - i, new Color32(0, 0, 0, 0));
+                                    texture.SetPixel(j, GrandTableau.GetLength(0) - 1 - i, new Color32(0, 0, 0, 0));
                                 }
 
                             }

@@ -26,9 +26,6 @@ public class Recup_TypePied : MonoBehaviour
        
 
             Debug.Log("Dans choix " + choix);
-            // TypePied2 is overwritten with "tcFlat" on every call, so only the "tcFlat" branch
-            // can run here.
-            SaveData.TypePied2 = "tcFlat";
             choix = SaveData.TypePied2;
             // A value matching no case leaves SemelleChoix.text and SaveData.TypePied unchanged.
             switch (choix) 

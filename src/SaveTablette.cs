@@ -66,8 +66,17 @@ public class SaveTablette : MonoBehaviour
             monfichier.WriteLine("Taille du pied : " + SaveData.taille + " cm"); 
             monfichier.WriteLine("Poids patient : " + SaveData.poids + " kg"); 
             monfichier.WriteLine("Type du pied : " + SaveData.TypePied2);
-            // Concatenating a byte[,] writes the array's type name, not its values.
-            monfichier.WriteLine("Données trame : " + SaveData.SaveMatrice );
+            // The frame's values follow, a row a line of "v;", as LoadData.SaveMatrixData writes them.
+            monfichier.WriteLine("Données trame : ");
+            for (int lignes = 0; lignes < SaveData.SaveMatrice.GetLength(0); lignes++)
+            {
+                string currentColumn = "";
+                for (int columns = 0; columns < SaveData.SaveMatrice.GetLength(1); columns++)
+                {
+                    currentColumn = currentColumn + SaveData.SaveMatrice[lignes, columns].ToString() + ";";
+                }
+                monfichier.WriteLine(currentColumn);
+            }
         }
        
     } 

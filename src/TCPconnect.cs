@@ -14,8 +14,8 @@ public class TCPconnect : MonoBehaviour
     // Change type plate here : Tplate40 or Tplate48
     public static string typePlate = "Tplate40";
 
-    private string ip = "192.168.40.40";
-    private int port = 5001;
+    public string ip = "192.168.40.40";
+    public int port = 5001;
     public byte[] lebuffer = new byte[100000];
     public int offsetbuffer = 0;
     public TcpClient client = new TcpClient();
@@ -44,6 +44,8 @@ public class TCPconnect : MonoBehaviour
 
     private double sommeG = 0;
     private double sommeD = 0;
+    private double sommeX = 0;
+    private double sommeY = 0;
     private int nbcapteurG = 0;
     private int nbcapteurD = 0;
     public Image limage; //Pour le début
@@ -248,6 +250,8 @@ public class TCPconnect : MonoBehaviour
                                 // an empty frame, which sets the matrix to all zeros.
                                 if ((liste[decalage + 5] == 0) && (liste[decalage + 6] == 0))
                                 {
+                                    CopX = -1;
+                                    CopY = -1;
                                     // ON NE CHANGE RIEN ENVOI D UN TRAME VIDE - POUBELLE
                                     if (DernTrame_val_max > 0)
                                     {
@@ -277,6 +281,8 @@ public class TCPconnect : MonoBehaviour
                                         byte lavaleurmin = 254;
                                         sommeD = 0;
                                         sommeG = 0;
+                                        sommeX = 0;
+                                        sommeY = 0;
                                         for (int iligne = liste[decalage + 3]; iligne < lestop; iligne++)
                                         {
                                             for (int icolonne = liste[decalage + 4]; icolonne < lestop2; icolonne++)
@@ -286,6 +292,8 @@ public class TCPconnect : MonoBehaviour
                                                 if (liste[indice] > SeuilMin && liste[indice] != 255)
                                                 {
                                                     matriceOpti[iligne, icolonne] = liste[indice];
+                                                    sommeX = sommeX + icolonne * liste[indice];
+                                                    sommeY = sommeY + iligne * liste[indice];
                                                     // Columns before the middle count as left, for
                                                     // example 0 to 19 on a 40-wide plate.
                                                     if (icolonne < nbcaptlignematrice / 2)
@@ -330,6 +338,9 @@ public class TCPconnect : MonoBehaviour
                                             // give 0.75 right and 0.25 left.
                                             DernTrame_meanDroit = (float)(sommeD / (sommeD + sommeG));
                                             DernTrame_meanGauche = 1 - DernTrame_meanDroit;
+                                            // Centre of pressure: the load-weighted mean column and row.
+                                            CopX = (float)(sommeX / (sommeD + sommeG));
+                                            CopY = (float)(sommeY / (sommeD + sommeG));
                                         }
                                         else
                                         {
@@ -337,6 +348,8 @@ public class TCPconnect : MonoBehaviour
                                             // not add up to 1 in that case.
                                             DernTrame_meanDroit = 0;
                                             DernTrame_meanGauche = 0;
+                                            CopX = -1;
+                                            CopY = -1;
                                         }
 
                                     }

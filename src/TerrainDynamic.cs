@@ -71,8 +71,8 @@ public class TerrainDynamic : MonoBehaviour
         { nbcaptligne=48;
             
          
-            terrainTexture[0].tileSize = new Vector2(192,192);
-            terrainTexture[0].tileOffset= new Vector2(0,0);
+            terr.terrainData.terrainLayers[0].tileSize = new Vector2(192,192);
+            terr.terrainData.terrainLayers[0].tileOffset= new Vector2(0,0);
 
            Debug.Log("Winpod selection");
         }
@@ -111,6 +111,8 @@ public class TerrainDynamic : MonoBehaviour
     }
 
     void Update () {
+        GameObject canvas = GameObject.Find("Canvas");
+        if (canvas != null && canvas.GetComponent<TCPconnect>() != null) dessiner3D();
     }
 
     /// <summary>
@@ -141,13 +143,13 @@ public class TerrainDynamic : MonoBehaviour
 
                           // Colours span 0 to 0.8, so every height from 0.8 up is drawn fully red.
                           Color myColor=GetColour((double)val,0,0.8);
-                        texture.SetPixel(j, (tabAugmente.GetLength(0)-i),myColor);
+                        texture.SetPixel(j, (tabAugmente.GetLength(0)-1-i),myColor);
                     }
                     else
                     {
                         // Cells with no pressure get a fully transparent pixel, so only the
                         // footprint is tinted.
-                        texture.SetPixel(j, (tabAugmente.GetLength(0)-i), new Color32( //transparent ou blanc
+                        texture.SetPixel(j, (tabAugmente.GetLength(0)-1-i), new Color32( //transparent ou blanc
                             (byte)255,
                             (byte)255,
                             (byte)255,
@@ -182,8 +184,8 @@ public class TerrainDynamic : MonoBehaviour
 
         var serv = GameObject.Find("Canvas");
         TCPconnect tc = serv.GetComponent<TCPconnect>();
-        byte[,] tabRetreci = resizeBilinearGray2D(tc.DernTrame_Tableau, 2, 2);
-        byte[,] tabAugmente = resizeBilinearGray2D(tabRetreci, 2, 2);
+        byte[,] tabRetreci = resizeBilinearGray2D(tc.DernTrame_Tableau, 200, 200);
+        byte[,] tabAugmente = resizeBilinearGray2D(tabRetreci, 200, 200);
 
         Texture2D texture = new Texture2D(tabAugmente.GetLength(0), tabAugmente.GetLength(1));
         texture.filterMode=FilterMode.Trilinear;
@@ -316,13 +318,7 @@ public class TerrainDynamic : MonoBehaviour
             tabRetreci=null;
             texture.Apply();
 
-            if(terrainTexture.Length == 0 ) 
-            {
-                initterraintexture(TCPconnect.typePlate);
-            } 
- 
-            terrainTexture[0].texture=null;
-            terrainTexture[0].texture=texture;
+            terr.terrainData.terrainLayers[0].diffuseTexture =texture;
 
     }
 

@@ -39,6 +39,8 @@ private int SeuilPiedPlat = 21;
 
     public static TFOOT foot;
 
+    public Type_pied() : this("") { }
+
     public Type_pied(string p) {
 		
 		NbCapX=40;
@@ -129,17 +131,17 @@ private int SeuilPiedPlat = 21;
 		byte lastCol=0;
 
 		 firstCol=(byte)GetFirstActiveLine(TFOOT.tfLeft,tab);
-         lastCol=(byte)GetFirstActiveLine(TFOOT.tfLeft,tab);
+         lastCol=(byte)GetLastActiveLine(TFOOT.tfLeft,tab);
 		
 		irow=firstCol;
-        while(firstCol<lastCol)
+        while(irow<lastCol)
 		{
             if (CheckRow(TFOOT.tfLeft,irow,tab) == false)
             {
 				test=test+1;
             }		
     		irow=(byte)(irow+1);
-        }// while(firstCol<lastCol)
+        }// while(irow<lastCol)
 
         if (test > 0) //pied conique peut etre valgus
         {
@@ -158,10 +160,11 @@ private int SeuilPiedPlat = 21;
             }
         }
 
+        test=0;
         firstCol=(byte)GetFirstActiveLine(TFOOT.tfRight,tab);
-         lastCol=(byte)GetFirstActiveLine(TFOOT.tfRight,tab);
+         lastCol=(byte)GetLastActiveLine(TFOOT.tfRight,tab);
         irow=firstCol;
-        while(firstCol<lastCol)
+        while(irow<lastCol)
         {
 
             if (CheckRow(TFOOT.tfRight,irow,tab) == false)
@@ -169,7 +172,7 @@ private int SeuilPiedPlat = 21;
 				test=test+1;
             }
     		irow=(byte)(irow+1);
-        }// while(firstCol<lastCol)
+        }// while(irow<lastCol)
 
         if (test > 0) //pied conique peut etre valgus
         {

@@ -9,7 +9,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using TechTweaking.Bluetooth;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -20,9 +20,9 @@ static class Moteur
         Engine.Frame(0.02f);
     }
 
-    public static void Jouer(float secondes, float pas = 0.1f)
+    public static void Jouer(float secondes)
     {
-        for (float t = 0; t < secondes; t += pas) Engine.Frame(pas);
+        for (float t = 0; t < secondes; t += 0.1f) Engine.Frame(0.1f);
     }
 
     /// <summary>Runs frames until the condition holds, for what arrives over the network.</summary>

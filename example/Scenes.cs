@@ -1,7 +1,6 @@
 // The host's part for the kiosk's screens: each builds the objects, the components and the references
 // between them that a scene made in the editor holds, and Register gives them to the stand-in's
 // SceneManager by name and build index.
-using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;

@@ -200,6 +200,7 @@ public class Affichage2D : MonoBehaviour
             }
         }
         texturevierge.Apply();
+        limage.material.mainTexture = texturevierge;
     }
 
     public void SaveLastMAtrixInterpo()

@@ -84,7 +84,7 @@ public class BluetoothConnect : MonoBehaviour
 
     public void TraiteTrame(byte[] buffer)
     {
-        byte[,] newTableau = new byte[nbcaptlignematrice, nbcaptlignematrice];
+        byte[,] newTableau;
         foreach (byte recval in buffer)
         {
             DataInList.Add(recval);
@@ -173,6 +173,7 @@ public class BluetoothConnect : MonoBehaviour
                                         && DataInList[offset + 3] + DataInList[offset + 5] <= nbcaptlignematrice
                                         && DataInList[offset + 4] + DataInList[offset + 6] <= nbcaptlignematrice)
                                     {
+                                        newTableau = new byte[nbcaptlignematrice, nbcaptlignematrice];
                                         int limitex = DataInList[offset + 3] + DataInList[offset + 5];
                                         int limitey = DataInList[offset + 4] + DataInList[offset + 6];
                                         byte val_max = 0;
@@ -261,6 +262,12 @@ public class BluetoothConnect : MonoBehaviour
     public void disconnect() {
         device.close();
     
+    }
+
+    // Closes the link when the screen is unloaded.
+    void OnDestroy()
+    {
+        if (device != null) device.close();
     }
 
     public void StopSwitch()

@@ -42,7 +42,9 @@ public class LoadData : MonoBehaviour
         Debug.Log(" Path :" + M_Path);
 
         string currentColumn = "";
-        // The file name comes from M_Stockage plus ".txt"; M_Path is only logged.
+        // The file is M_Stockage plus ".txt", under persistentDataPath and named to the second, as
+        // SaveTablette names the exam; M_Path is only logged.
+        M_Stockage = Application.persistentDataPath + "/matrice_" + DateTime.Now.ToString("dd-MM-yy--HH-mm-ss");
         using (System.IO.StreamWriter file = new System.IO.StreamWriter(M_Stockage + ".txt"))
         {
             for (int lignes = 0; lignes < 40; lignes++)

@@ -56,7 +56,7 @@ public static class SaveData
     public static void enregistrer()
     {
         //creation du fichier à l'emplacement que l'on souhaite
-        StreamWriter monfichier = new StreamWriter("C:\\Users\\utilisateur\\Desktop\\BRASAREN\\Appli_mobile\\Donnees\\test2.txt");
+        StreamWriter monfichier = new StreamWriter(Path.Combine(Application.persistentDataPath, "test2.txt"));
         // Each plain field is overwritten by its Choix* counterpart, which may be null if it was
         // never set.
         nom = ChoixNom; Debug.Log("nom choisi était : " + nom);  monfichier.Write("nom : " + nom); monfichier.WriteLine();//premiere ligne

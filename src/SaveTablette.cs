@@ -42,9 +42,9 @@ public class SaveTablette : MonoBehaviour
         M_Path = Application.dataPath;//File accessible from pc
         Debug.Log(" Path :" + M_Path);
         adresse.text = M_Path;
-        // The name has minute precision, for example "cpt_05-03-24--14-07", so two saves in the
-        // same minute write to the same file and the second replaces the first.
-        M_Stockage = Application.persistentDataPath + "/cpt_" + DateTime.Now.ToString("dd-MM-yy--HH-mm");
+        // The name has second precision, for example "cpt_05-03-24--14-07-31", so two patients saved
+        // in the same minute keep their own files.
+        M_Stockage = Application.persistentDataPath + "/cpt_" + DateTime.Now.ToString("dd-MM-yy--HH-mm-ss");
         adresse2.text = M_Stockage;
         // The using block closes the file even when a write throws.
         using (StreamWriter monfichier = new StreamWriter(M_Stockage + ".txt"))

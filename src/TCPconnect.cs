@@ -112,7 +112,7 @@ public class TCPconnect : MonoBehaviour
                 theStream = client.GetStream();
                 MyCallBack = new AsyncCallback(DataReceived);
                 // Starts the read loop; DataReceived schedules the next read, so the loop runs
-                // until a read fails.
+                // until the link is closed.
                 theStream.BeginRead(lebuffer, offsetbuffer, lebuffer.Length, MyCallBack, null);
             }
 
@@ -172,7 +172,12 @@ public class TCPconnect : MonoBehaviour
     private void DataReceived(IAsyncResult result)
     {
 
-        int bytesread = theStream.EndRead(result);
+        int bytesread;
+        // A closed link ends the read loop: the plate closing it reads 0 bytes, a client closed
+        // here throws.
+        try { bytesread = theStream.EndRead(result); }
+        catch (Exception e) when (e is IOException || e is ObjectDisposedException) { return; }
+        if (bytesread == 0) return;
         byte[] tempBuffer = new byte[bytesread];
         // Only the bytes actually read are copied, since lebuffer is reused for every read.
         Array.Copy(lebuffer, tempBuffer, bytesread);
@@ -196,9 +201,9 @@ public class TCPconnect : MonoBehaviour
         byte bb = 0xff;
 
 
-        // A new matrix is made each call, so filled cells are never shared with the previous
-        // DernTrame_Tableau.
-        byte[,] matriceOpti = new byte[nbcaptlignematrice, nbcaptlignematrice];
+        // A new matrix is made for each accepted frame, so filled cells are never shared with a
+        // DernTrame_Tableau already published.
+        byte[,] matriceOpti;
 
         foreach (byte yy in buffer)
         {
@@ -275,6 +280,7 @@ public class TCPconnect : MonoBehaviour
                                         && liste[decalage + 4] + liste[decalage + 6] <= nbcaptlignematrice)
                                     {
 
+                                        matriceOpti = new byte[nbcaptlignematrice, nbcaptlignematrice];
                                         int lestop = liste[decalage + 3] + liste[decalage + 5];
                                         int lestop2 = liste[decalage + 4] + liste[decalage + 6];
                                         byte lavaleurmax = 0;
@@ -383,6 +389,14 @@ public class TCPconnect : MonoBehaviour
     }
 
 
+
+    /// <summary>
+    /// Closes the link when the screen is unloaded, which also ends the read loop.
+    /// </summary>
+    void OnDestroy()
+    {
+        client.Close();
+    }
 
     /// <summary>
     /// The first click only connects; later clicks switch between start and stop, and the button's

@@ -209,9 +209,9 @@ private int SeuilPiedPlat = 21;
 
         switch (Foot)
         {
-            case TFOOT.tfTwice: IC = 0; fin = NbCapX - 1; break;   //le pose partout
-            case TFOOT.tfLeft: IC = 0; fin = NbCapX / 2 - 1; break;
-            case TFOOT.tfRight: IC = NbCapX / 2; fin = NbCapX - 1; break;
+            case TFOOT.tfTwice: IC = 0; fin = NbCapX; break;   //le pose partout
+            case TFOOT.tfLeft: IC = 0; fin = NbCapX / 2; break;
+            case TFOOT.tfRight: IC = NbCapX / 2; fin = NbCapX; break;
         }
 
         for(var=IC;var<fin;var++)
@@ -257,11 +257,11 @@ private int SeuilPiedPlat = 21;
         //verifier pied PG, il y a un offset
 
         col=checkbegin;
-        while (col < checkbegin + (NbCapX / 2 - 1))
+        while (col < checkbegin + NbCapX / 2)
         {
 			int row=0;
 
-            while(row<(NbCapY-1))
+            while(row<NbCapY)
 			{
                     if ( tab[row, col] > CurFilter)
                     {
@@ -284,7 +284,7 @@ private int SeuilPiedPlat = 21;
         {
             // Midfoot share of contact cells as a whole percentage, e.g. 12 of 40 cells gives 30.
             // With no contact it stays 0.
-            SurfaceUtile = (int)Mathf.Round((float)(PlageMedio * 100 / SurfacePX));
+            SurfaceUtile = (int)Mathf.Round((float)(PlageMedio * 100) / SurfacePX);
         }
 
         return (float)SurfaceUtile;

@@ -27,17 +27,14 @@ public class preload_video : MonoBehaviour
         video.Prepare();
         WaitForSeconds waitTime = new WaitForSeconds(1);
 
-        // Because of the break, this waits at most one second and then goes on whether or not
-        // preparation has finished.
+        // Checks once a second until preparation has finished, so the texture below is ready.
         while (!video.isPrepared)
         {
             image.enabled = false;
             yield return waitTime;
-            break;
         }
 
         image.enabled = true;
-        // If the video is not prepared yet, the texture assigned here may still be empty.
         image.texture = video.texture;
         video.Play();
     }

@@ -52,6 +52,12 @@ public class BluetoothTests
         mat.disconnect();
         Engine.Frame(0.02f);
         Assert.Equal("No connection!", mat.StatusText.text);
+
+        mat.connecterbut();
+        using Socket retour = ecoute.AcceptSocket();
+        Engine.Unload();
+        retour.ReceiveTimeout = 5000;
+        Assert.Equal(0, retour.Receive(new byte[1]));
     }
 
     [Fact]

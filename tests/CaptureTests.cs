@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -11,8 +10,6 @@ using Xunit;
 
 public class CaptureTests
 {
-    // TCPconnect reads on until its link fails, so the links stay open until the test run ends.
-    static readonly List<object> liens = new List<object>();
     static readonly byte[] start = { 0x0E, 0x00, 0x26, 0x25, 0xA0, 0, 0, 0, 0, 0x02, 0xFF };
 
     [Fact]
@@ -29,8 +26,6 @@ public class CaptureTests
         SaveData.DemoMode = true;
         Socket plaque = ecoute.AcceptSocket();
         TCPconnect tcp = Moteur.Trouver<TCPconnect>("connecteur");
-        liens.Add(plaque);
-        liens.Add(tcp);
         Assert.Equal(start, Recevoir(plaque, 11));
 
         int trames = tcp.nombreTramerecu;
@@ -51,6 +46,14 @@ public class CaptureTests
         tcp.connecterbut();
         Assert.Equal(start, Recevoir(plaque, 11));
         Assert.Equal(Color.red, Moteur.Trouver<Button>("Button").colors.highlightedColor);
+
+        // The plate closing its side ends the read loop; unloading the screen closes the link.
+        plaque.Shutdown(SocketShutdown.Send);
+        Thread.Sleep(300);
+        Engine.Unload();
+        plaque.ReceiveTimeout = 5000;
+        Assert.Equal(0, plaque.Receive(new byte[1]));
+        plaque.Close();
     }
 
     [Fact]
@@ -72,6 +75,9 @@ public class CaptureTests
         plaque.Tableau(Moteur.Trame(39, 0, new byte[,] { { 90 }, { 90 } }));
         Assert.Equal(trames + 2, plaque.nombreTramerecu);
         Assert.Same(retenue, plaque.DernTrame_Tableau);
+
+        plaque.Tableau(Moteur.Trame(0, 0, new byte[,] { { 90 } }).Concat(Moteur.Trame(1, 1, new byte[,] { { 80 } })).ToArray());
+        Assert.Equal(new byte[] { 0, 80 }, new[] { plaque.DernTrame_Tableau[0, 0], plaque.DernTrame_Tableau[1, 1] });
 
         plaque.Tableau(Moteur.Trame(0, 0, new byte[,] { { 20 } }));
         Assert.Equal(new[] { 0f, 0f, -1f, -1f }, new[] { plaque.DernTrame_meanGauche, plaque.DernTrame_meanDroit, plaque.CopX, plaque.CopY });
@@ -101,9 +107,11 @@ public class CaptureTests
         Assert.Equal(valeurs.Max(), plaque.DernTrame_val_max);
         Assert.Equal(valeurs.Where(v => v > 0).Min(), plaque.DernTrame_val_min);
 
-        Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory().FullName);
+        string dossier = Directory.CreateTempSubdirectory().FullName;
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dossier);
         plaque.GetComponent<LoadData>().SaveMatrixData();
-        Assert.Equal(fichier.Select(l => l + ";"), File.ReadAllLines(".txt"));
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+        Assert.Equal(fichier.Select(l => l + ";"), File.ReadAllLines(Directory.GetFiles(dossier, "matrice_*.txt").Single()));
     }
 
     [Fact]

@@ -59,7 +59,8 @@ public class ResumeTests
     [Fact]
     public void La_fiche_patient_reprend_les_choix_et_Reinitialiser_efface_l_identite()
     {
-        Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory().FullName);
+        string dossier = Directory.CreateTempSubdirectory().FullName;
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dossier);
         SaveData.ChoixNom = "Durand";
         SaveData.ChoixPrenom = "Paul";
         SaveData.ChoixAge = "35";
@@ -69,9 +70,10 @@ public class ResumeTests
         SaveData.ChoixCommune = "Lyon";
         SaveData.ChoixCode_postal = "69001";
         SaveData.enregistrer();
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
         Assert.Equal("Durand", SaveData.nom);
         Assert.Equal(new[] { "nom : Durand", "prenom : Paul", "age : 35", "sexe2 : Homme", "adresse mail : paul@example.org",
-            "adresse postale : 2 rue Basse", "commune : Lyon", "code postal : 69001" }, File.ReadAllLines(Directory.GetFiles(".").Single()));
+            "adresse postale : 2 rue Basse", "commune : Lyon", "code postal : 69001" }, File.ReadAllLines(Path.Combine(dossier, "test2.txt")));
 
         SaveData.sexe = "Homme";
         SaveData.Reinitialiser();

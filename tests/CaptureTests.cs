@@ -107,10 +107,7 @@ public class CaptureTests
         Assert.Equal(valeurs.Max(), plaque.DernTrame_val_max);
         Assert.Equal(valeurs.Where(v => v > 0).Min(), plaque.DernTrame_val_min);
 
-        string dossier = Directory.CreateTempSubdirectory().FullName;
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dossier);
-        plaque.GetComponent<LoadData>().SaveMatrixData();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+        string dossier = Moteur.Sauver(plaque.GetComponent<LoadData>().SaveMatrixData);
         Assert.Equal(fichier.Select(l => l + ";"), File.ReadAllLines(Directory.GetFiles(dossier, "matrice_*.txt").Single()));
     }
 

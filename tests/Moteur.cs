@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -34,6 +35,16 @@ static class Moteur
             Engine.Frame(0.02f);
         }
         Assert.True(condition());
+    }
+
+    /// <summary>Runs a save with persistentDataPath on a new empty folder, and gives that folder.</summary>
+    public static string Sauver(Action sauvegarde)
+    {
+        string dossier = Directory.CreateTempSubdirectory().FullName;
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dossier);
+        sauvegarde();
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+        return dossier;
     }
 
     public static T Trouver<T>(string nom) where T : Component

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -31,8 +30,6 @@ public class ResumeTests
     [Fact]
     public void L_examen_est_enregistre_avec_chaque_entree_et_la_trame()
     {
-        string dossier = Directory.CreateTempSubdirectory().FullName;
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dossier);
         SaveData.accord = "oui";
         SaveData.nom = "Dupont";
         SaveData.width = "Wide";
@@ -40,8 +37,7 @@ public class ResumeTests
         SaveData.SaveMatrice = Moteur.Matrice((l, c) => l == 3 ? c : 0);
         Moteur.Ecran(Scenes.Resume);
         SaveTablette sauvegarde = Moteur.Trouver<SaveTablette>("SaveTablette");
-        sauvegarde.Save();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+        string dossier = Moteur.Sauver(sauvegarde.Save);
 
         Assert.Equal(Application.dataPath, sauvegarde.adresse.text);
         Assert.StartsWith(Path.Combine(dossier, "cpt_"), sauvegarde.adresse2.text);
@@ -59,8 +55,6 @@ public class ResumeTests
     [Fact]
     public void La_fiche_patient_reprend_les_choix_et_Reinitialiser_efface_l_identite()
     {
-        string dossier = Directory.CreateTempSubdirectory().FullName;
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dossier);
         SaveData.ChoixNom = "Durand";
         SaveData.ChoixPrenom = "Paul";
         SaveData.ChoixAge = "35";
@@ -69,8 +63,7 @@ public class ResumeTests
         SaveData.ChoixAdresse_postale = "2 rue Basse";
         SaveData.ChoixCommune = "Lyon";
         SaveData.ChoixCode_postal = "69001";
-        SaveData.enregistrer();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+        string dossier = Moteur.Sauver(SaveData.enregistrer);
         Assert.Equal("Durand", SaveData.nom);
         Assert.Equal(new[] { "nom : Durand", "prenom : Paul", "age : 35", "sexe2 : Homme", "adresse mail : paul@example.org",
             "adresse postale : 2 rue Basse", "commune : Lyon", "code postal : 69001" }, File.ReadAllLines(Path.Combine(dossier, "test2.txt")));

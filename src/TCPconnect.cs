@@ -198,19 +198,17 @@ public class TCPconnect : MonoBehaviour
     public void Tableau(byte[] buffer)
     {
 
-        byte bb = 0xff;
-
 
         // A new matrix is made for each accepted frame, so filled cells are never shared with a
         // DernTrame_Tableau already published.
         byte[,] matriceOpti;
 
-        foreach (byte yy in buffer)
+        foreach (byte recval in buffer)
         {
 
-            liste.Add(yy);
+            liste.Add(recval);
 
-            if (yy == bb)
+            if (recval == 0xff)
             {
                 // A frame with fewer than 3 bytes, including the 0xFF, is dropped without being
                 // parsed.
@@ -281,17 +279,17 @@ public class TCPconnect : MonoBehaviour
                                     {
 
                                         matriceOpti = new byte[nbcaptlignematrice, nbcaptlignematrice];
-                                        int lestop = liste[decalage + 3] + liste[decalage + 5];
-                                        int lestop2 = liste[decalage + 4] + liste[decalage + 6];
+                                        int finligne = liste[decalage + 3] + liste[decalage + 5];
+                                        int fincolonne = liste[decalage + 4] + liste[decalage + 6];
                                         byte lavaleurmax = 0;
                                         byte lavaleurmin = 254;
                                         sommeD = 0;
                                         sommeG = 0;
                                         sommeX = 0;
                                         sommeY = 0;
-                                        for (int iligne = liste[decalage + 3]; iligne < lestop; iligne++)
+                                        for (int iligne = liste[decalage + 3]; iligne < finligne; iligne++)
                                         {
-                                            for (int icolonne = liste[decalage + 4]; icolonne < lestop2; icolonne++)
+                                            for (int icolonne = liste[decalage + 4]; icolonne < fincolonne; icolonne++)
                                             {
                                                 // Values at or below SeuilMin (20) and the value 255
                                                 // are stored as 0 and left out of the balance sums.
@@ -424,17 +422,17 @@ public class TCPconnect : MonoBehaviour
         // Requires an object named "Button" that has a Button component.
         GameObject lebouton = GameObject.Find("Button");
 
-        ColorBlock _alpha = lebouton.GetComponent<Button>().colors;
+        ColorBlock couleurs = lebouton.GetComponent<Button>().colors;
         if (envoiencours)
         {
-            _alpha.highlightedColor = Color.red;
+            couleurs.highlightedColor = Color.red;
         }
         else
         {
-            _alpha.highlightedColor = Color.green;
+            couleurs.highlightedColor = Color.green;
         }
 
-        lebouton.GetComponent<Button>().colors = _alpha;
+        lebouton.GetComponent<Button>().colors = couleurs;
 
 
 

@@ -117,7 +117,7 @@ private int SeuilPiedPlat = 21;
     public TTypePied GetTypeFromStatic(float rMedioPG,float rMedioPD,byte[,] tab)
     {
         TTypePied LeftType, RightType;
-        int test = 0;
+        int emptyRows = 0;
         LeftType = TTypePied.tcNone;
         RightType = TTypePied.tcNone;
 
@@ -127,23 +127,23 @@ private int SeuilPiedPlat = 21;
         //verification pied conique ?
 
         byte irow;
-		byte firstCol=0;
-		byte lastCol=0;
+		byte firstline=0;
+		byte lastline=0;
 
-		 firstCol=(byte)GetFirstActiveLine(TFOOT.tfLeft,tab);
-         lastCol=(byte)GetLastActiveLine(TFOOT.tfLeft,tab);
+		 firstline=(byte)GetFirstActiveLine(TFOOT.tfLeft,tab);
+         lastline=(byte)GetLastActiveLine(TFOOT.tfLeft,tab);
 		
-		irow=firstCol;
-        while(irow<lastCol)
+		irow=firstline;
+        while(irow<lastline)
 		{
             if (CheckRow(TFOOT.tfLeft,irow,tab) == false)
             {
-				test=test+1;
+				emptyRows=emptyRows+1;
             }		
     		irow=(byte)(irow+1);
-        }// while(irow<lastCol)
+        }// while(irow<lastline)
 
-        if (test > 0) //pied conique peut etre valgus
+        if (emptyRows > 0) //pied conique peut etre valgus
         {
             LeftType = TTypePied.tcCavus;
         }
@@ -160,21 +160,21 @@ private int SeuilPiedPlat = 21;
             }
         }
 
-        test=0;
-        firstCol=(byte)GetFirstActiveLine(TFOOT.tfRight,tab);
-         lastCol=(byte)GetLastActiveLine(TFOOT.tfRight,tab);
-        irow=firstCol;
-        while(irow<lastCol)
+        emptyRows=0;
+        firstline=(byte)GetFirstActiveLine(TFOOT.tfRight,tab);
+         lastline=(byte)GetLastActiveLine(TFOOT.tfRight,tab);
+        irow=firstline;
+        while(irow<lastline)
         {
 
             if (CheckRow(TFOOT.tfRight,irow,tab) == false)
             {
-				test=test+1;
+				emptyRows=emptyRows+1;
             }
     		irow=(byte)(irow+1);
-        }// while(irow<lastCol)
+        }// while(irow<lastline)
 
-        if (test > 0) //pied conique peut etre valgus
+        if (emptyRows > 0) //pied conique peut etre valgus
         {
             RightType = TTypePied.tcCavus;
         }
@@ -198,26 +198,26 @@ private int SeuilPiedPlat = 21;
     /// A row is active when any cell in the chosen half exceeds CurFilter, which filters sensor
     /// noise. The end column is exclusive.
     /// </summary>
-    public bool CheckRow(TFOOT Foot, byte Colonne,byte[,] tab)
+    public bool CheckRow(TFOOT Foot, byte Ligne,byte[,] tab)
     {
         bool result = false;
 
-        int IC = 0;   //debut
+        int debut = 0;
         int fin = 0;   //fin
 
-        int var;
+        int col;
 
         switch (Foot)
         {
-            case TFOOT.tfTwice: IC = 0; fin = NbCapX; break;   //le pose partout
-            case TFOOT.tfLeft: IC = 0; fin = NbCapX / 2; break;
-            case TFOOT.tfRight: IC = NbCapX / 2; fin = NbCapX; break;
+            case TFOOT.tfTwice: debut = 0; fin = NbCapX; break;   //le pose partout
+            case TFOOT.tfLeft: debut = 0; fin = NbCapX / 2; break;
+            case TFOOT.tfRight: debut = NbCapX / 2; fin = NbCapX; break;
         }
 
-        for(var=IC;var<fin;var++)
+        for(col=debut;col<fin;col++)
 		{
 
-			if (tab[Colonne, var] > CurFilter)//en fait captation
+			if (tab[Ligne, col] > CurFilter)//en fait captation
             {
                 result = true;
             }

@@ -41,7 +41,7 @@ public class LoadData : MonoBehaviour
         M_Path = Application.dataPath;
         Debug.Log(" Path :" + M_Path);
 
-        string currentColumn = "";
+        string currentLine = "";
         // The file is M_Stockage plus ".txt", under persistentDataPath and named to the second, as
         // SaveTablette names the exam; M_Path is only logged.
         M_Stockage = Application.persistentDataPath + "/matrice_" + DateTime.Now.ToString("dd-MM-yy--HH-mm-ss");
@@ -49,13 +49,13 @@ public class LoadData : MonoBehaviour
         {
             for (int lignes = 0; lignes < 40; lignes++)
             {
-                currentColumn = "";
+                currentLine = "";
 
                 for (int columns = 0; columns < 40; columns++)
                 {
-                    currentColumn = currentColumn + lescriptconnexion.DernTrame_Tableau[lignes, columns].ToString() + ";";
+                    currentLine = currentLine + lescriptconnexion.DernTrame_Tableau[lignes, columns].ToString() + ";";
                 }
-                file.WriteLine(currentColumn);
+                file.WriteLine(currentLine);
             }
         }
     }
@@ -74,18 +74,18 @@ public class LoadData : MonoBehaviour
         byte value;
         int row = 0;
 
-        foreach (string account in rows)
+        foreach (string line in rows)
         {
             // Blank lines, such as after a final newline, are skipped and do not advance row.
-            if (account != null & account != "")
+            if (line != null & line != "")
             {
-                string[] sRows = account.Split(';');
+                string[] cells = line.Split(';');
 
                 // Each kept line must hold at least 40 values; more than 40 lines overflow the
                 // 40-row matrix.
                 for (var column = 0; column < 40; column++)
                 {
-                    value = Convert.ToByte(sRows[column]);
+                    value = Convert.ToByte(cells[column]);
                     outputMatrix[row, column] = value;
                     
                     // Zero cells are left out of min and max, so for a row "0;12;200" min is 12

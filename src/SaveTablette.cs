@@ -70,12 +70,12 @@ public class SaveTablette : MonoBehaviour
             monfichier.WriteLine("Données trame : ");
             for (int lignes = 0; lignes < SaveData.SaveMatrice.GetLength(0); lignes++)
             {
-                string currentColumn = "";
+                string currentLine = "";
                 for (int columns = 0; columns < SaveData.SaveMatrice.GetLength(1); columns++)
                 {
-                    currentColumn = currentColumn + SaveData.SaveMatrice[lignes, columns].ToString() + ";";
+                    currentLine = currentLine + SaveData.SaveMatrice[lignes, columns].ToString() + ";";
                 }
-                monfichier.WriteLine(currentColumn);
+                monfichier.WriteLine(currentLine);
             }
         }
        

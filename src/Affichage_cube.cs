@@ -132,12 +132,12 @@ public class Affichage_cube : MonoBehaviour
                 b = pixels[x + 1, y] & 0xff;
                 c = pixels[x, y + 1] & 0xff;
                 d = pixels[x + 1, y + 1] & 0xff;
-                // blue element
+                // gray value
                 // Yb = Ab(1-w)(1-h) + Bb(w)(1-h) + Cb(h)(1-w) + Db(wh)
-                var blue = (int)(a * (1 - x_diff) * (1 - y_diff) + b * (x_diff) * (1 - y_diff) +
+                var gray = (int)(a * (1 - x_diff) * (1 - y_diff) + b * (x_diff) * (1 - y_diff) +
                 c * (y_diff) * (1 - x_diff) + d * (x_diff * y_diff));
 
-                temp[j,i ] = (byte)blue;
+                temp[j,i ] = (byte)gray;
 
                 
             }

@@ -123,8 +123,8 @@ public class TerrainDynamic : MonoBehaviour
     {
         float[,] heights = terr.terrainData.GetHeights(0, 0, hmWidth, hmHeight);
 
-        byte[,] tabRetreci = resizeBilinearGray2D(SaveData.SaveMatrice, 200, 200);
-        byte[,] tabAugmente = resizeBilinearGray2D(tabRetreci, 320, 320);
+        byte[,] tabDouble = resizeBilinearGray2D(SaveData.SaveMatrice, 200, 200);
+        byte[,] tabAugmente = resizeBilinearGray2D(tabDouble, 320, 320);
 
         Texture2D texture = new Texture2D(tabAugmente.GetLength(0), tabAugmente.GetLength(1));
         texture.filterMode=FilterMode.Trilinear;
@@ -167,7 +167,7 @@ public class TerrainDynamic : MonoBehaviour
 
 
             tabAugmente=null;
-            tabRetreci=null;
+            tabDouble=null;
 
             terr.terrainData.terrainLayers[0].diffuseTexture =texture;
 
@@ -182,10 +182,9 @@ public class TerrainDynamic : MonoBehaviour
     {
                         float[,] heights = terr.terrainData.GetHeights(0, 0, hmWidth, hmHeight);
 
-        var serv = GameObject.Find("Canvas");
-        TCPconnect tc = serv.GetComponent<TCPconnect>();
-        byte[,] tabRetreci = resizeBilinearGray2D(tc.DernTrame_Tableau, 200, 200);
-        byte[,] tabAugmente = resizeBilinearGray2D(tabRetreci, 200, 200);
+        TCPconnect tc = GameObject.Find("Canvas").GetComponent<TCPconnect>();
+        byte[,] tabDouble = resizeBilinearGray2D(tc.DernTrame_Tableau, 200, 200);
+        byte[,] tabAugmente = resizeBilinearGray2D(tabDouble, 200, 200);
 
         Texture2D texture = new Texture2D(tabAugmente.GetLength(0), tabAugmente.GetLength(1));
         texture.filterMode=FilterMode.Trilinear;
@@ -315,7 +314,7 @@ public class TerrainDynamic : MonoBehaviour
 
 
             tabAugmente=null;
-            tabRetreci=null;
+            tabDouble=null;
             texture.Apply();
 
             terr.terrainData.terrainLayers[0].diffuseTexture =texture;
@@ -373,12 +372,12 @@ public class TerrainDynamic : MonoBehaviour
     /// <param name="coefmultipliY">Coefficient in percent to multiply Y</param>
     public byte[,] resizeBilinearGray2D(byte[,] pixels,int coefmultipliX,int coefmultipliY)
     {
-        int w = (int)pixels.GetLength(0);
-        int wb= (int)pixels.GetLength(1);
+        int w = pixels.GetLength(0);
+        int h = pixels.GetLength(1);
         // Integer division happens before Round, so the size is truncated, e.g. 48 * 200 / 100 =
         // 96.
         int w2 = (int)Mathf.Round((float)(w * coefmultipliX / 100));
-        int h2 = (int)Mathf.Round((float)(wb * coefmultipliY / 100));
+        int h2 = (int)Mathf.Round((float)(h * coefmultipliY / 100));
         byte[,] tmp = new byte[w2, h2];
             int pe;
 
@@ -386,7 +385,7 @@ public class TerrainDynamic : MonoBehaviour
         // The ratio (w-1)/w2 keeps x+1 and y+1 at most w-1, so the four neighbour reads stay
         // inside the source.
         float x_ratio = (float)(w - 1) / w2;
-        float y_ratio = (float)(wb - 1) / h2;
+        float y_ratio = (float)(h - 1) / h2;
         float x_diff, y_diff;
         for (int i = 0; i < h2; i++)
         {

@@ -69,14 +69,9 @@ public class Affichage2D : MonoBehaviour
 
                 if (lescriptconnexion.DernTrame_val_max > 0)
                 {
-                    float x = lescriptconnexion.CopX;
-                    float y = lescriptconnexion.CopY;
-
-                    int test = (int)(x);
-
                     // Coordinates of zero or below, including the -1 default, leave the target
                     // where it was.
-                    if (test > 0)
+                    if ((int)lescriptconnexion.CopX > 0)
                     {
                         // Maps the 0..40 centre of pressure onto a 1050-unit square centred on
                         // zero and flips Y so that sensor row 0 is at the top; CopX 20 gives 0,
@@ -149,7 +144,7 @@ public class Affichage2D : MonoBehaviour
                                 {
                                     // Scales to 0..1 and then to 0..255 for the palette; with a
                                     // maximum of 200, a cell of 100 gives about 127.
-                                    float coul = ((float)TableauAAfficher[i, j] - (float)seuilaffichage) / (float)(valmaxatteint - seuilaffichage);
+                                    float coul = ((float)TableauAAfficher[i, j] - seuilaffichage) / (valmaxatteint - seuilaffichage);
 
                                     // Rows are written bottom-up to flip the image vertically; i =
                                     // 0 lands on the top row, y = height - 1.
@@ -249,12 +244,9 @@ public class Affichage2D : MonoBehaviour
             g = (1.0d + 4.0d * (vmin + (0.75d * dv) - v) / dv);
             b = 0.0d;
         }
-        int ir = (byte)(r * 255.0d);
-        int ig = (byte)(g * 255.0d);
-        int ib = (byte)(b * 255.0d);
-        return new Color32((byte)ir,
-            (byte)ig,
-            (byte)ib,
+        return new Color32((byte)(r * 255.0d),
+            (byte)(g * 255.0d),
+            (byte)(b * 255.0d),
             255);
     }
 

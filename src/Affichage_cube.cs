@@ -35,7 +35,7 @@ public class Affichage_cube : MonoBehaviour
                     // Maps the cell to 0..1 between seuilaffichage and the saved maximum; both
                     // thresholds stay 0 here, so a value of 60 with a maximum of 120 gives 0.5. A
                     // saved maximum equal to seuilaffichage divides by zero.
-                    float interco = ((float)GrandTableau[j, i] - (float)seuilaffichage) / (float)(SaveData.valmaxmatrice - seuilaffichage);
+                    float interco = ((float)GrandTableau[j, i] - seuilaffichage) / (SaveData.valmaxmatrice - seuilaffichage);
                     texture.SetPixel(j, i, GetColour(interco,0,1));
                 }
                 else
@@ -95,12 +95,9 @@ public class Affichage_cube : MonoBehaviour
             g = (1.0d + 4.0d * (vmin + (0.75d * dv) - v) / dv);
             b = 0.0d;
         }
-        int ir = (byte)(r * 255.0d);
-        int ig = (byte)(g * 255.0d);
-        int ib = (byte)(b * 255.0d);
-        return new Color32((byte)ir,
-            (byte)ig,
-            (byte)ib,
+        return new Color32((byte)(r * 255.0d),
+            (byte)(g * 255.0d),
+            (byte)(b * 255.0d),
             255);
     }
 

@@ -310,7 +310,7 @@ public class BluetoothConnect : MonoBehaviour
             bytes1[3] = 0x00;
             bytes1[4] = 0x00;
 
-            for (int a = 0+5; a < 1506 ; a++)
+            for (int a = 5; a < 1506 ; a++)
             {
                 bytes1[a] = (byte)rand.Next(0, 254);
             }

@@ -269,7 +269,7 @@ public class TCPconnect : MonoBehaviour
                                     // The expected length is a 7-byte header, then one byte per
                                     // cell, then the 0xFF; for 10 by 12 this gives 7 + 120 + 1 =
                                     // 128.
-                                    int CompParcours = (int)(7 + liste[decalage + 5] * liste[decalage + 6] + 1);
+                                    int CompParcours = 7 + liste[decalage + 5] * liste[decalage + 6] + 1;
 
                                     // Bytes 3 and 4 give the block origin; the block must fit
                                     // inside the matrix, or the frame is counted as an anomaly.
@@ -302,11 +302,11 @@ public class TCPconnect : MonoBehaviour
                                                     // example 0 to 19 on a 40-wide plate.
                                                     if (icolonne < nbcaptlignematrice / 2)
                                                     {
-                                                        sommeG = sommeG + (float)liste[indice];
+                                                        sommeG = sommeG + liste[indice];
                                                     }
                                                     else
                                                     {
-                                                        sommeD = sommeD + (float)(liste[indice]);
+                                                        sommeD = sommeD + liste[indice];
                                                     }
                                                 }
                                                 else

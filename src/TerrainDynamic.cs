@@ -137,12 +137,12 @@ public class TerrainDynamic : MonoBehaviour
                     {
                         // Normalises pressure against the matrix maximum, e.g. 60 with a maximum
                         // of 120 and a threshold of 0 gives a height of 0.5.
-                        float val = ((float)tabAugmente[i, j]-seuilaffichage)/((float)SaveData.valmaxmatrice -seuilaffichage);
+                        float val = ((float)tabAugmente[i, j]-seuilaffichage)/(SaveData.valmaxmatrice -seuilaffichage);
 
                         heights[tabAugmente.GetLength(0)-i, j] = val;
 
                           // Colours span 0 to 0.8, so every height from 0.8 up is drawn fully red.
-                          Color myColor=GetColour((double)val,0,0.8);
+                          Color myColor=GetColour(val,0,0.8);
                         texture.SetPixel(j, (tabAugmente.GetLength(0)-1-i),myColor);
                     }
                     else
@@ -150,10 +150,10 @@ public class TerrainDynamic : MonoBehaviour
                         // Cells with no pressure get a fully transparent pixel, so only the
                         // footprint is tinted.
                         texture.SetPixel(j, (tabAugmente.GetLength(0)-1-i), new Color32( //transparent ou blanc
-                            (byte)255,
-                            (byte)255,
-                            (byte)255,
-                            (byte)(0)));
+                            255,
+                            255,
+                            255,
+                            0));
                         heights[tabAugmente.GetLength(0)-i, j] = 0.0f;
                     }
 
@@ -221,22 +221,22 @@ public class TerrainDynamic : MonoBehaviour
                             }
                             if (TableauAAfficher[i, j] > 0)
                             {
-                                float val = ((float)TableauAAfficher[i, j]-seuilaffichage)/((float)valmaxatteint-seuilaffichage);
+                                float val = ((float)TableauAAfficher[i, j]-seuilaffichage)/(valmaxatteint-seuilaffichage);
 
                                 // Columns are mirrored and the image is shifted by OffsetX/OffsetY
                                 // so it sits inside the heightmap.
                                 heights[i+OffsetX, (tabAugmente.GetLength(1)-1-j)+OffsetY] = val;
-                                Color myColor=GetColour((double)val,0,0.8);
+                                Color myColor=GetColour(val,0,0.8);
                                 texture.SetPixel((tabAugmente.GetLength(1)-1-j),i, myColor); 
                             }
                             else
                             {
                                 heights[i+OffsetX, (tabAugmente.GetLength(1)-1-j)+OffsetY] = 0.0f;             
                                 texture.SetPixel((tabAugmente.GetLength(1)-1-j), i, new Color32( //transparent
-                                    (byte)0,
-                                    (byte)0,
-                                    (byte)0,
-                                    (byte)(0)));
+                                    0,
+                                    0,
+                                    0,
+                                    0));
                             }   
                         }
 
@@ -248,19 +248,19 @@ public class TerrainDynamic : MonoBehaviour
                         {
                             // In real time each frame is normalised against its own maximum, so
                             // the highest cell always reaches height 1.
-                            float val = ((float)tabAugmente[i, j]-seuilaffichage)/((float)tc.DernTrame_val_max-seuilaffichage);
+                            float val = ((float)tabAugmente[i, j]-seuilaffichage)/(tc.DernTrame_val_max-seuilaffichage);
 
                             heights[i+OffsetX, (tabAugmente.GetLength(1)-1-j)+OffsetY] = val;
-                            Color myColor=GetColour((double)val,0,0.8);
+                            Color myColor=GetColour(val,0,0.8);
                             texture.SetPixel((tabAugmente.GetLength(1)-1-j),i, myColor);
                         }
                         else
                         {
                             texture.SetPixel((tabAugmente.GetLength(1)-1-j), i, new Color32( //transparent
-                                (byte)0,
-                                (byte)0,
-                                (byte)0,
-                                (byte)(0)));
+                                0,
+                                0,
+                                0,
+                                0));
                             heights[i+OffsetX, (tabAugmente.GetLength(1)-1-j)+OffsetY] = 0.0f;
                         }
 
@@ -275,7 +275,7 @@ public class TerrainDynamic : MonoBehaviour
 
             Vector3 vect_scaleCylindre = balanceCoteG.transform.localScale;
             // The bar height is the left mean as a fraction.
-            vect_scaleCylindre.y = (float)tc.DernTrame_meanGauche;
+            vect_scaleCylindre.y = tc.DernTrame_meanGauche;
             balanceCoteG.transform.localScale = vect_scaleCylindre;
 
             if(tc.DernTrame_meanGauche==0) 
@@ -292,7 +292,7 @@ public class TerrainDynamic : MonoBehaviour
             baltextGauche.GetComponent<TextMesh>().text=(((int)(tc.DernTrame_meanGauche*100)).ToString())+"%";
 
             vect_scaleCylindre = balanceCoteD.transform.localScale;
-            vect_scaleCylindre.y = (float)tc.DernTrame_meanDroit;
+            vect_scaleCylindre.y = tc.DernTrame_meanDroit;
             balanceCoteD.transform.localScale = vect_scaleCylindre;
 
              if(tc.DernTrame_meanDroit==0) 
@@ -358,7 +358,7 @@ public class TerrainDynamic : MonoBehaviour
                                                 (byte)(r*255),
                                                 (byte)(g*255),
                                                 (byte)(b*255),
-                                                (byte)(255));
+                                                255);
 
 
      }
@@ -376,8 +376,8 @@ public class TerrainDynamic : MonoBehaviour
         int h = pixels.GetLength(1);
         // Integer division happens before Round, so the size is truncated, e.g. 48 * 200 / 100 =
         // 96.
-        int w2 = (int)Mathf.Round((float)(w * coefmultipliX / 100));
-        int h2 = (int)Mathf.Round((float)(h * coefmultipliY / 100));
+        int w2 = (int)Mathf.Round(w * coefmultipliX / 100);
+        int h2 = (int)Mathf.Round(h * coefmultipliY / 100);
         byte[,] tmp = new byte[w2, h2];
             int pe;
 

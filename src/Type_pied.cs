@@ -53,10 +53,10 @@ private int SeuilPiedPlat = 21;
 
     void Start()
     {
-        CheckRow(TFOOT.tfTwice, colonne,SaveData.SaveMatrice).ToString();
-        GetFirstActiveLine(TFOOT.tfTwice,SaveData.SaveMatrice).ToString();
-        GetLastActiveLine(TFOOT.tfTwice,SaveData.SaveMatrice).ToString();
-        CalculRapportSurfMedio(TFOOT.tfTwice, SaveData.SaveMatrice).ToString();
+        CheckRow(TFOOT.tfTwice, colonne,SaveData.SaveMatrice);
+        GetFirstActiveLine(TFOOT.tfTwice,SaveData.SaveMatrice);
+        GetLastActiveLine(TFOOT.tfTwice,SaveData.SaveMatrice);
+        CalculRapportSurfMedio(TFOOT.tfTwice, SaveData.SaveMatrice);
         // Only this last call's result is kept, stored as the enum name.
         SaveData.TypePied2 = GetTypeFromStatic(rMedioPG, rMedioPD,SaveData.SaveMatrice).ToString();
     }
@@ -287,7 +287,7 @@ private int SeuilPiedPlat = 21;
             SurfaceUtile = (int)Mathf.Round((float)(PlageMedio * 100) / SurfacePX);
         }
 
-        return (float)SurfaceUtile;
+        return SurfaceUtile;
     }
 
 

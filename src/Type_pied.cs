@@ -242,7 +242,7 @@ private int SeuilPiedPlat = 21;
         // Example: first line 5, last line 35. The heel starts at 35 - 9 = 26 and the midfoot at
         // 35 - 19 = 16, so rows 17..25 count as midfoot.
         zoneTalon = lastline - ((lastline - firstline) * TALON) / 100;
-        zoneMedio = lastline - ((lastline - firstline) * 64) / 100;
+        zoneMedio = lastline - ((lastline - firstline) * (TALON + MEDIO)) / 100;
 
         int checkbegin,col; 
         if (Foot == TFOOT.tfLeft)

@@ -303,19 +303,19 @@ public class BluetoothConnect : MonoBehaviour
             // Start command: header bytes, random filler and the 0xff end marker at the last
             // index; rand.Next(0, 254) never returns 254 or 255, so the filler can never contain
             // the marker.
-            byte[] bytes1 = new byte[1507];
-            bytes1[0] = 0x14;
-            bytes1[1] = 0x0f;
-            bytes1[2] = 0x00;
-            bytes1[3] = 0x00;
-            bytes1[4] = 0x00;
+            byte[] bytes = new byte[1507];
+            bytes[0] = 0x14;
+            bytes[1] = 0x0f;
+            bytes[2] = 0x00;
+            bytes[3] = 0x00;
+            bytes[4] = 0x00;
 
             for (int a = 5; a < 1506 ; a++)
             {
-                bytes1[a] = (byte)rand.Next(0, 254);
+                bytes[a] = (byte)rand.Next(0, 254);
             }
-            bytes1[1506] = 0xff;
-            device.send(bytes1);
+            bytes[1506] = 0xff;
+            device.send(bytes);
         }
 
     }

@@ -45,9 +45,8 @@ public class Affichage2D : MonoBehaviour
         redTarget = Resources.Load<Sprite>("target_red");
         greenTarget = Resources.Load<Sprite>("target_green");
        
-        // The sensor count per side comes from the connection script and is cast to byte, so sizes
-        // above 255 wrap.
-        nbcaptligne = (byte)lescriptconnexion.sizeX;
+        // The sensor count per side comes from the connection script.
+        nbcaptligne = lescriptconnexion.sizeX;
         
         TableauAAfficher = new byte[nbcaptligne, nbcaptligne];
         //initialisation de la texture

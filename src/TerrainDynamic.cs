@@ -112,7 +112,8 @@ public class TerrainDynamic : MonoBehaviour
 
     void Update () {
         GameObject canvas = GameObject.Find("Canvas");
-        if (canvas != null && canvas.GetComponent<TCPconnect>() != null) dessiner3D();
+        TCPconnect tc = canvas != null ? canvas.GetComponent<TCPconnect>() : null;
+        if (tc != null) dessiner3D(tc);
     }
 
     /// <summary>
@@ -176,13 +177,13 @@ public class TerrainDynamic : MonoBehaviour
 
 
     /// <summary>
-    /// Draws the latest frame received by the TCPconnect component on the Canvas object.
+    /// Draws the latest frame received by the TCPconnect component on the Canvas object, which
+    /// Update finds.
     /// </summary>
-    private void dessiner3D()
+    private void dessiner3D(TCPconnect tc)
     {
                         float[,] heights = terr.terrainData.GetHeights(0, 0, hmWidth, hmHeight);
 
-        TCPconnect tc = GameObject.Find("Canvas").GetComponent<TCPconnect>();
         byte[,] tabDouble = resizeBilinearGray2D(tc.DernTrame_Tableau, 200, 200);
         byte[,] tabAugmente = resizeBilinearGray2D(tabDouble, 200, 200);
 
